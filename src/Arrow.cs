@@ -8,10 +8,10 @@ public class Arrow : MonoBehaviour {
 	}
 	
 	private void LateUpdate () {
-		// Direction runs from the saloon to the player; Vector3.Angle is unsigned, so the rotation
-		// stays within 0 to 180 degrees.
+		// Direction runs from the saloon to the player; Vector3.Angle is unsigned, so it takes the
+		// sign that turns the arrow down when the saloon is below the player.
 		Vector3 direction = Vector3.Normalize(PlayerCharacter.instance.transform.position - Level.instance.saloonPosition);
-		float angle = Vector3.Angle(direction, Vector3.left);
+		float angle = Vector3.Angle(direction, Vector3.left) * -Mathf.Sign(direction.y);
 		_arrow.transform.rotation = Quaternion.Euler(0, 0, angle);
 	}
 }

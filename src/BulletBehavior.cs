@@ -75,7 +75,7 @@ public class BulletBehavior : MonoBehaviour {
 		else if ((_damageLayers.value & (1 << coll.gameObject.layer)) != 0) {
 			Debug.Log(coll.gameObject.name + " takes " + _damage + " damage.");
 			// Damage our target
-			coll.gameObject.SendMessage("TakeDamage", _damage, SendMessageOptions.DontRequireReceiver);
+			coll.gameObject.SendMessage("TakeDamage", (int)_damage, SendMessageOptions.DontRequireReceiver);
 			Destroy(gameObject);
 		}
 

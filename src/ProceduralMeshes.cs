@@ -23,8 +23,8 @@ public class ProceduralMeshes {
 			Vector3 local = start;
 			for(int j = 0; j <= xSegments; j++, n++) {
 				allVertices[n] = new Vector3(local.x, local.y, local.z);
-				// Normals point along +Y even though this plane faces along Z.
-				normals[n] = Vector3.up;
+				// The winding below faces the triangles along -Z.
+				normals[n] = Vector3.back;
 				// UV runs 0 to 1 across both axes. Example: 2 segments give u values 0, 0.5 and 1.
 				uv[n] = new Vector2(((float)j) / xSegments, ((float)i) / ySegments);
 				local += new Vector3(x, 0, 0);

@@ -3,10 +3,10 @@ using UnityEngine;
 public class RicochetDieoff : MonoBehaviour {
 
 	/// <summary>
-	/// Has an empty body, so calling it changes nothing.
+	/// Called by the effect's animation when it ends, and removes the effect.
 	/// </summary>
 	void DieOff() {
-		
+		Destroy(gameObject);
 	}
 
 }
