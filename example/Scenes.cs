@@ -66,7 +66,7 @@ public static class Scenes {
 	/// The player, tagged Player, with the body parts that its scripts look up by name.
 	/// </summary>
 	public static PlayerCharacter Player(float x, float y, GameObject bullet) {
-		GameObject player = Body("Player", x, y, PLAYER, 6);
+		GameObject player = Body("Player", x, y, PLAYER);
 		player.tag = "Player";
 		Add<XBoxControllerInputMotor>(player);
 		Motor(player, 6);
@@ -124,20 +124,20 @@ public static class Scenes {
 	}
 
 	public static GameObject Bandit(GameObject bullet) {
-		GameObject bandit = Body("Bandit", 0, 0, ENEMY, 3);
+		GameObject bandit = Body("Bandit", 0, 0, ENEMY);
 		Motor(bandit, 3);
 		Part("Body", bandit, "Moving", "Walk").GetComponent<Animator>().AddTransition("Shooting", 1, "Shoot");
 		GameObject arm = Make("ArmRight", bandit, 0, 0.3f);
 		Shooter(arm, bullet, -1, 1);
 		Add<BanditAnimator>(bandit, "_rightArm", arm);
-		return EnemyPrefab(bandit, Add<BanditBehaviour>(bandit, "chasingDistance", 10f, "shootingDistance", 6f));
+		return EnemyPrefab(bandit, 3, Add<BanditBehaviour>(bandit, "chasingDistance", 10f, "shootingDistance", 6f));
 	}
 
 	/// <summary>
 	/// Hides, then comes out shooting with both arms.
 	/// </summary>
 	public static GameObject Gunslinger(GameObject bullet) {
-		GameObject gunslinger = Body("Gunslinger", 0, 0, ENEMY, 2);
+		GameObject gunslinger = Body("Gunslinger", 0, 0, ENEMY);
 		Motor(gunslinger, 0);
 		Part("Body", gunslinger, "Shooting", "Shoot");
 		GameObject left = Make("ArmLeft", gunslinger, 0.2f, 0.3f);
@@ -145,20 +145,20 @@ public static class Scenes {
 		Shooter(left, bullet, -1, 1);
 		Shooter(right, bullet, -1, 1);
 		Add<GunslingerAnimator>(gunslinger, "_leftArm", left, "_rightArm", right);
-		return EnemyPrefab(gunslinger, Add<GunslingerBehaviour>(gunslinger, "shootingDistance", 8f, "hidingTicks", 6, "shootingTicks", 6));
+		return EnemyPrefab(gunslinger, 2, Add<GunslingerBehaviour>(gunslinger, "shootingDistance", 8f, "hidingTicks", 6, "shootingTicks", 6));
 	}
 
 	/// <summary>
 	/// A gun that shoots from where it stands and does not chase.
 	/// </summary>
 	public static GameObject Gatling(GameObject bullet) {
-		GameObject gatling = Body("Gatling", 0, 0, ENEMY, 4);
+		GameObject gatling = Body("Gatling", 0, 0, ENEMY);
 		Motor(gatling, 0);
 		GameObject body = Part("Body", gatling, "Shooting", "Shoot");
 		GameObject gun = Part("Gun", gatling, "Shooting", "Shoot");
 		Shooter(gun, bullet, -1, 0.25f);
 		Add<GatlingAnimator>(gatling, "_body", body, "_gatlingGun", gun);
-		return EnemyPrefab(gatling, Add<BanditBehaviour>(gatling, "chasingDistance", 0f, "shootingDistance", 7f));
+		return EnemyPrefab(gatling, 4, Add<BanditBehaviour>(gatling, "chasingDistance", 0f, "shootingDistance", 7f));
 	}
 
 	public static GameObject Spawner(GameObject enemy) {
@@ -206,7 +206,7 @@ public static class Scenes {
 		return Add<Placeholder>(spot, "prefabs", prefabs, "condition", condition, "isEnemy", isEnemy);
 	}
 
-	static GameObject Body(string name, float x, float y, int layer, int hitPoints) {
+	public static GameObject Body(string name, float x, float y, int layer) {
 		GameObject body = Make(name, null, x, y, layer);
 		Add<BoxCollider2D>(body, "size", new Vector2(0.8f, 1.8f));
 		Add<CircleCollider2D>(body, "radius", 0.4f);
@@ -216,13 +216,13 @@ public static class Scenes {
 		return body;
 	}
 
-	static void Motor(GameObject body, float runSpeed) {
+	public static void Motor(GameObject body, float runSpeed) {
 		Add<CharacterMotor>(body, "_runSpeed", runSpeed, "_groundLayer", 1 << GROUND, "_airCollisionLayer", 1 << GROUND);
 	}
 
-	static GameObject EnemyPrefab(GameObject enemy, EnemyBehaviour behaviour) {
+	static GameObject EnemyPrefab(GameObject enemy, int hitPoints, EnemyBehaviour behaviour) {
 		Add<AIInputMotor>(enemy);
-		Add<Enemy>(enemy, "detectionMask", 1 << PLAYER | 1 << GROUND, "thinkTick", 0.25f);
+		Add<Enemy>(enemy, "_hitPoints", hitPoints, "detectionMask", 1 << PLAYER | 1 << GROUND, "thinkTick", 0.25f);
 		return Prefab(enemy);
 	}
 
