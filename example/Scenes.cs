@@ -130,7 +130,8 @@ public static class Scenes {
 		GameObject arm = Make("ArmRight", bandit, 0, 0.3f);
 		Shooter(arm, bullet, -1, 1);
 		Add<BanditAnimator>(bandit, "_rightArm", arm);
-		return EnemyPrefab(bandit, 3, Add<BanditBehaviour>(bandit, "chasingDistance", 10f, "shootingDistance", 6f));
+		Add<BanditBehaviour>(bandit, "chasingDistance", 10f, "shootingDistance", 6f);
+		return EnemyPrefab(bandit, 3);
 	}
 
 	/// <summary>
@@ -145,7 +146,8 @@ public static class Scenes {
 		Shooter(left, bullet, -1, 1);
 		Shooter(right, bullet, -1, 1);
 		Add<GunslingerAnimator>(gunslinger, "_leftArm", left, "_rightArm", right);
-		return EnemyPrefab(gunslinger, 2, Add<GunslingerBehaviour>(gunslinger, "shootingDistance", 8f, "hidingTicks", 6, "shootingTicks", 6));
+		Add<GunslingerBehaviour>(gunslinger, "shootingDistance", 8f, "hidingTicks", 6, "shootingTicks", 6);
+		return EnemyPrefab(gunslinger, 2);
 	}
 
 	/// <summary>
@@ -158,7 +160,8 @@ public static class Scenes {
 		GameObject gun = Part("Gun", gatling, "Shooting", "Shoot");
 		Shooter(gun, bullet, -1, 0.25f);
 		Add<GatlingAnimator>(gatling, "_body", body, "_gatlingGun", gun);
-		return EnemyPrefab(gatling, 4, Add<BanditBehaviour>(gatling, "chasingDistance", 0f, "shootingDistance", 7f));
+		Add<BanditBehaviour>(gatling, "chasingDistance", 0f, "shootingDistance", 7f);
+		return EnemyPrefab(gatling, 4);
 	}
 
 	public static GameObject Spawner(GameObject enemy) {
@@ -220,7 +223,10 @@ public static class Scenes {
 		Add<CharacterMotor>(body, "_runSpeed", runSpeed, "_groundLayer", 1 << GROUND, "_airCollisionLayer", 1 << GROUND);
 	}
 
-	static GameObject EnemyPrefab(GameObject enemy, int hitPoints, EnemyBehaviour behaviour) {
+	/// <summary>
+	/// Makes the body with its behaviour an enemy prefab.
+	/// </summary>
+	static GameObject EnemyPrefab(GameObject enemy, int hitPoints) {
 		Add<AIInputMotor>(enemy);
 		Add<Enemy>(enemy, "_hitPoints", hitPoints, "detectionMask", 1 << PLAYER | 1 << GROUND, "thinkTick", 0.25f);
 		return Prefab(enemy);
