@@ -9,7 +9,7 @@ namespace UnityEngine {
 		[NonSerialized] internal bool destroyed;
 		[NonSerialized] internal bool pendingDestroy;
 
-		public virtual string name { get; set; }
+		public string name { get; set; }
 
 		/// <summary>
 		/// A destroyed object equals null, as in the engine.
