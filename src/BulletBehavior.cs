@@ -45,7 +45,7 @@ public class BulletBehavior : MonoBehaviour {
 
 
 		// Move forward 
-		rigidbody2D.AddForce(new Vector2(transform.forward.x * Power, transform.forward.y));
+		rigidbody2D.AddForce(new Vector2(transform.forward.x * Power, transform.forward.y * Power));
 	}
 
 
