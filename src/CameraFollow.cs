@@ -39,12 +39,11 @@ public class CameraFollow : MonoBehaviour {
 		Vector3 wantedPosition = target.position + new Vector3(0, height, -distance);
 		
 		var oldPosition = transform.position;
-		var myLoc = transform.position;
 		var newPosition = Vector3.Lerp(oldPosition, wantedPosition, Time.deltaTime * springiness);
 		
 		// Fog distances are shifted by the camera's depth move so fog stays at the same world
 		// depth.
-		float transformDelta = newPosition.z - myLoc.z;
+		float transformDelta = newPosition.z - oldPosition.z;
 		RenderSettings.fogStartDistance -= transformDelta;
 		RenderSettings.fogEndDistance -= transformDelta;
 		
