@@ -8,11 +8,11 @@ public class AIInputMotor : InputMotor {
 		// AI aim axes are negated against the movement sign; MoveTo uses the same convention.
 		_aimHorizontal = -Mathf.Sign(direction.x);
 
-		float armAngle_ = Vector3.Angle(direction, Vector3.up);
-		armAngle_ = 90 - armAngle_;
+		float armAngle = Vector3.Angle(direction, Vector3.up);
+		armAngle = 90 - armAngle;
 		// Clamp01 drops any downward angle, so the AI arm only reaches from level to the full
 		// range.
-		_aimVertical = -Mathf.Clamp01(armAngle_ / _motor.MaximumAngleRange);
+		_aimVertical = -Mathf.Clamp01(armAngle / _motor.MaximumAngleRange);
 	}
 	
 	private CharacterMotor	_motor;

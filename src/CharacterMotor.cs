@@ -125,9 +125,9 @@ public class CharacterMotor : MonoBehaviour {
 			Vector3 aimingDirection = _inputMotor.AimingPoint - this.transform.position;
 			// Angle from up, subtracted from 90, gives elevation: level is 0, straight up 90, down
 			// -90, then clamped to the range.
-			float armAngle_ = Vector3.Angle(aimingDirection, Vector3.up);
-			armAngle_ = 90 - armAngle_;
-			_armLAngle = Mathf.Clamp(armAngle_, -_maximumAngleRange, _maximumAngleRange);
+			float armAngle = Vector3.Angle(aimingDirection, Vector3.up);
+			armAngle = 90 - armAngle;
+			_armLAngle = Mathf.Clamp(armAngle, -_maximumAngleRange, _maximumAngleRange);
 			
 			// Pointing behind the character flips it; an aim point exactly overhead gives Sign(0)
 			// = 1 and faces right.
