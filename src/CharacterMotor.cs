@@ -260,11 +260,11 @@ public class CharacterMotor : MonoBehaviour {
 	// Checks if the character is grounded, and therefore can perform jumps and is affected by running friction
 	void CheckGrounded() {
 		BoxCollider2D col = _groundCheck.GetComponent<BoxCollider2D>();
-		Vector2 path = new Vector2(transform.position.x, transform.position.y);
+		Vector2 position = new Vector2(transform.position.x, transform.position.y);
 		
 		// The GroundCheck child's BoxCollider2D is read as an area at the character's position,
 		// not the child's own.
-		Collider2D floor = Physics2D.OverlapArea(path + col.center - col.size/2, path + col.center + col.size/2, _groundLayer);
+		Collider2D floor = Physics2D.OverlapArea(position + col.center - col.size/2, position + col.center + col.size/2, _groundLayer);
 		if (floor) {
 			_grounded = true;
 		} else {
@@ -280,13 +280,13 @@ public class CharacterMotor : MonoBehaviour {
 		}
 		
 		BoxCollider2D col = GetComponent<BoxCollider2D>();
-		CircleCollider2D col1 = GetComponent<CircleCollider2D>();
+		CircleCollider2D circle = GetComponent<CircleCollider2D>();
 		
-		Vector2 path = transform.position;
+		Vector2 position = transform.position;
 		
 		// The probe is a square of side twice the circle radius around the box center; only the
 		// side of the hit object's pivot is used.
-		Collider2D hit = Physics2D.OverlapArea(path + col.center - Vector2.one * col1.radius, path + col.center + Vector2.one * col1.radius, _airCollisionLayer);
+		Collider2D hit = Physics2D.OverlapArea(position + col.center - Vector2.one * circle.radius, position + col.center + Vector2.one * circle.radius, _airCollisionLayer);
 		if (!hit) {
 			_colliding = false;
 			_collidingDirection = 0;
@@ -295,7 +295,7 @@ public class CharacterMotor : MonoBehaviour {
 			_colliding = true;
 		}
 		
-		if (hit.transform.position.x > path.x)
+		if (hit.transform.position.x > position.x)
 			_collidingDirection = 1;
 		else
 			_collidingDirection = -1;
