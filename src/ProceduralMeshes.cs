@@ -22,7 +22,7 @@ public class ProceduralMeshes {
 		for(int i = 0, n = 0; i <= ySegments; i++) {
 			Vector3 local = start;
 			for(int j = 0; j <= xSegments; j++, n++) {
-				allVertices[n] = new Vector3(local.x, local.y, local.z);
+				allVertices[n] = local;
 				// The winding below faces the triangles along -Z.
 				normals[n] = Vector3.back;
 				// UV runs 0 to 1 across both axes. Example: 2 segments give u values 0, 0.5 and 1.
@@ -32,7 +32,7 @@ public class ProceduralMeshes {
 			start += new Vector3(0, y, 0);
 		}
 		// Two triangles of three indices per quad. Example: 2 by 2 segments need 24 indices.
-		int[] modelSegments = new int[xSegments * ySegments * 2 * 3];
+		int[] triangles = new int[xSegments * ySegments * 2 * 3];
 		for(int k = 1, m = 0; k <= ySegments; k++) {
 			for(int l = 0; l < xSegments; l++) {
 				// ci is the upper-left corner of the quad, cib the one below it; the r suffix
@@ -43,16 +43,16 @@ public class ProceduralMeshes {
 				int cir = ci + 1;
 				// Winding (cibr, cib, ci) and (cibr, ci, cir) sets which side of the quad is the
 				// front face.
-				modelSegments[m++] = cibr;
-				modelSegments[m++] = cib;
-				modelSegments[m++] = ci;
-				modelSegments[m++] = cibr;
-				modelSegments[m++] = ci;
-				modelSegments[m++] = cir;
+				triangles[m++] = cibr;
+				triangles[m++] = cib;
+				triangles[m++] = ci;
+				triangles[m++] = cibr;
+				triangles[m++] = ci;
+				triangles[m++] = cir;
 			}
 		}
 		mesh.vertices = allVertices;
-		mesh.triangles = modelSegments;
+		mesh.triangles = triangles;
 		mesh.normals = normals;
 		mesh.uv = uv;
 		return mesh;
@@ -71,30 +71,30 @@ public class ProceduralMeshes {
 		for(int i = 0, n = 0; i <= zSegments; i++) {
 			Vector3 local = start;
 			for(int j = 0; j <= xSegments; j++, n++) {
-				allVertices[n] = new Vector3(local.x, local.y, local.z);
+				allVertices[n] = local;
 				normals[n] = Vector3.up;
 				uv[n] = new Vector2(((float)j) / xSegments, ((float)i) / zSegments);
 				local += new Vector3(x, 0, 0);
 			}
 			start += new Vector3(0, 0, z);
 		}
-		int[] modelSegments = new int[xSegments * zSegments * 2 * 3];
+		int[] triangles = new int[xSegments * zSegments * 2 * 3];
 		for(int k = 1, m = 0; k <= zSegments; k++) {
 			for(int l = 0; l < xSegments; l++) {
 				int ci = k*(xSegments + 1) + l;
 				int cib = (k - 1) * (xSegments + 1) + l;
 				int cibr = cib + 1;
 				int cir = ci + 1;
-				modelSegments[m++] = cibr;
-				modelSegments[m++] = cib;
-				modelSegments[m++] = ci;
-				modelSegments[m++] = cibr;
-				modelSegments[m++] = ci;
-				modelSegments[m++] = cir;
+				triangles[m++] = cibr;
+				triangles[m++] = cib;
+				triangles[m++] = ci;
+				triangles[m++] = cibr;
+				triangles[m++] = ci;
+				triangles[m++] = cir;
 			}
 		}
 		mesh.vertices = allVertices;
-		mesh.triangles = modelSegments;
+		mesh.triangles = triangles;
 		mesh.normals = normals;
 		mesh.uv = uv;
 		return mesh;
