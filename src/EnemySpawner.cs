@@ -50,13 +50,13 @@ public class EnemySpawner : MonoBehaviour {
         // Every corner sits at local z = -1, so only the front face of a 2-unit square is
         // outlined, with one diagonal.
         Debug.DrawLine(this.transform.TransformPoint(new Vector3(-HALF_GIZMO_SIZE, HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE)),
-                       this.transform.TransformPoint(new Vector3(HALF_GIZMO_SIZE, HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE)), Color.red); // top web
+                       this.transform.TransformPoint(new Vector3(HALF_GIZMO_SIZE, HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE)), Color.red); // top edge
         Debug.DrawLine(this.transform.TransformPoint(new Vector3(HALF_GIZMO_SIZE, HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE)),
-                       this.transform.TransformPoint(new Vector3(HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE)), Color.red); // right web
+                       this.transform.TransformPoint(new Vector3(HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE)), Color.red); // right edge
         Debug.DrawLine(this.transform.TransformPoint(new Vector3(HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE)),
-                       this.transform.TransformPoint(new Vector3(-HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE)), Color.red); // bottom web
+                       this.transform.TransformPoint(new Vector3(-HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE)), Color.red); // bottom edge
         Debug.DrawLine(this.transform.TransformPoint(new Vector3(-HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE)),
-                       this.transform.TransformPoint(new Vector3(-HALF_GIZMO_SIZE, HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE)), Color.red); // left web
+                       this.transform.TransformPoint(new Vector3(-HALF_GIZMO_SIZE, HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE)), Color.red); // left edge
         Debug.DrawLine(this.transform.TransformPoint(new Vector3(-HALF_GIZMO_SIZE, HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE)),
                        this.transform.TransformPoint(new Vector3(HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE, -HALF_GIZMO_SIZE)), Color.red); // diagonal
     }
